@@ -222,7 +222,7 @@ namespace Notrium_Modder
 			// becomes one combo entry, and the Load button passes that entry to Mod.Load.
 			string[] Dirs = Directory.GetDirectories(@".\data");
 			foreach (string Dir in Dirs)
-				comboMod.Items.Add(Dir.Split(new char[]{'\\'})[2]);
+				comboMod.Items.Add(Dir.Split(new char[]{'\\','/'})[2]);
 			// This throws if the data folder has no subfolders, because index 0 is then out of
 			// range.
 			comboMod.SelectedIndex = 0;
