@@ -508,7 +508,7 @@ namespace Notrium_Modder
 		}
 		private void SaveObjDefs( string Name )
 		{
-			System.IO.StreamWriter file = System.IO.File.CreateText( @".\data\" + Name + @"\object_definitions.dat" );
+			System.IO.StreamWriter file = System.IO.File.CreateText( @".\data\" + Name + @"\Object_definitions.dat" );
 			SaveObjects( file, PlotObjectDefinitions );
 		}
 		private void SavePolygons( string Name )

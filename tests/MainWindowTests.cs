@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Notrium_Modder;
@@ -78,6 +79,39 @@ namespace ModViewer.Tests
 					Assert.True(f.Visible);
 					Assert.Equal(counts.ContainsKey(table.Text) ? counts[table.Text] : 1, List(f).Items.Count);
 				}
+			}
+		}
+
+		[Fact]
+		public void SaveBacksUpAndWritesWhatLoadsAgain()
+		{
+			using (ModFolder m = new ModFolder())
+			{
+				m.Load("Sample");
+				string before = File.ReadAllText(m.ModFile("Sample", "items.dat"));
+				Find<NumericUpDown>(Field(Select("Item", 0), "Weight"), "numValue").Value = 3;
+				Find<NumericUpDown>(Field(Select("ObjectDefinition", 0), "Size"), "numValue").Value = 2;
+				Find<TextBox>(Field(Select("Dialog", 0), "Text"), "txtValue").Text = "Hi there";
+				Find<Button>(Field(Select("Polygon", 0), "Points"), "btnList").PerformClick();
+				ListForm points = Application.OpenForms.OfType<ListForm>().Single(f => f.Text == "Points");
+				List(points).SelectedIndex = 0;
+				Find<Button>(points, "btnDelete").PerformClick();
+				points.Close();
+
+				Find<Button>(m.Main, "btnSave").PerformClick();
+				string backup = Directory.GetDirectories(Path.Combine(m.Root, "data", "Sample"), "Backup*").Single();
+				Assert.Matches(@"Backup\d{14}$", backup);
+				Assert.Equal(before, File.ReadAllText(Path.Combine(backup, "items.dat")));
+				Assert.Equal(21, Directory.GetFiles(backup).Length);
+
+				m.Load("Sample");
+				Assert.Equal("", Find<TextBox>(m.Main, "txtErrors").Text);
+				Assert.Equal(3f, m.Mod.Get(0, m.Mod.Items).GetValue("Weight"));
+				Assert.Equal(2f, m.Mod.Get(0, m.Mod.PlotObjectDefinitions).GetValue("Size"));
+				Assert.Equal("Hi there", m.Mod.Get(0, m.Mod.Dialogs).GetValue("Text"));
+				Assert.Equal(2, ((System.Collections.ArrayList)m.Mod.Get(0, m.Mod.Polygons).GetValue("Points")).Count);
+				Assert.Equal("//bar type, 2 counts an item", m.Mod.Get(0, m.Mod.Bars).GetComment("Type"));
+				Assert.Equal(21, Directory.GetFiles(Path.Combine(m.Root, "data", "Sample")).Length);
 			}
 		}
 	}
