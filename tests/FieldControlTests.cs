@@ -76,8 +76,7 @@ namespace ModViewer.Tests
 			{
 				m.Load("Sample");
 				ListForm items = Select("Item", 0);
-				Find<Button>(Field(items, "Combinations"), "btnList").PerformClick();
-				ListForm combinations = Application.OpenForms.OfType<ListForm>().Single(f => f.Text == "Combinations");
+				ListForm combinations = OpenList(items, "Combinations");
 				Find<Button>(combinations, "btnCreate").PerformClick();
 				Find<ComboBox>(Field(combinations, "Combines with"), "cmbValue").Text = "Stone (1)";
 				combinations.Close();
@@ -95,8 +94,7 @@ namespace ModViewer.Tests
 			using (ModFolder m = new ModFolder())
 			{
 				m.Load("Sample");
-				Find<Button>(Field(Select("Script", 0), "Conditions"), "btnList").PerformClick();
-				ListForm conditions = Application.OpenForms.OfType<ListForm>().Single(f => f.Text == "Conditions");
+				ListForm conditions = OpenList(Select("Script", 0), "Conditions");
 				List(conditions).SelectedIndex = 0;
 				Find<ComboBox>(Field(conditions, "Par0"), "cmbValue").Text = "Stamina (1)";
 

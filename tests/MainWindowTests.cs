@@ -92,8 +92,7 @@ namespace ModViewer.Tests
 				Find<NumericUpDown>(Field(Select("Item", 0), "Weight"), "numValue").Value = 3;
 				Find<NumericUpDown>(Field(Select("ObjectDefinition", 0), "Size"), "numValue").Value = 2;
 				Find<TextBox>(Field(Select("Dialog", 0), "Text"), "txtValue").Text = "Hi there";
-				Find<Button>(Field(Select("Polygon", 0), "Points"), "btnList").PerformClick();
-				ListForm points = Application.OpenForms.OfType<ListForm>().Single(f => f.Text == "Points");
+				ListForm points = OpenList(Select("Polygon", 0), "Points");
 				List(points).SelectedIndex = 0;
 				Find<Button>(points, "btnDelete").PerformClick();
 				points.Close();

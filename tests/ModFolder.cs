@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Notrium_Modder;
@@ -100,6 +101,13 @@ namespace ModViewer.Tests
 			foreach (FieldControl c in Find<Panel>(f, "pnlProperties").Controls)
 				if (c.Desc.Name == name) return c;
 			throw new ArgumentException(name);
+		}
+
+		/// <summary>Clicks a list field's button and returns the list window it opens.</summary>
+		public static ListForm OpenList(ListForm owner, string field)
+		{
+			Find<Button>(Field(owner, field), "btnList").PerformClick();
+			return Application.OpenForms.OfType<ListForm>().Single(f => f.Text == field);
 		}
 
 		public void Dispose()
