@@ -25,8 +25,8 @@ namespace Notrium_Modder
 		private string comment;
 		// Set while Init fills the editor, so its change events are not taken as edits.
 		private bool loading=false;
-		// Set while Changed runs; ListForm may then re-init this control, which must not
-		// rebuild the editor that raised the event.
+		// Set while Changed runs; ListForm may then re-init this control, which must leave the
+		// editor being typed in as it is.
 		private bool raising=false;
 
 		public FieldControl()
