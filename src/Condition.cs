@@ -476,7 +476,7 @@ namespace Notrium_Modder
 				case 22://class=
 					return "creature is " + (Par1 == 0 ? "[" + mod.Get((int)Par0, mod.Creatures).Signature + "]" : "of " + Par0 + " class");
 				case 23://is_player
-					return "creature is" + (Par1 == 0 ? "" : " not") + " player";
+					return "creature is" + (Par0 == 0 ? "" : " not") + " player";
 				case 24://player_bar>=
 					return String.Format("player's [{0}] bar >= {1}", mod.Get((int)Par0, mod.Bars).Signature, Par1);
 				case 25://player_bar<
@@ -486,7 +486,7 @@ namespace Notrium_Modder
 				case 27://dialog was
 					return "creature's last dialog was" + (Par1 == 0 ? "" : " not") + " [" + mod.Get((int)Par0, mod.Dialogs).Signature + "]";
 				case 28://raining
-					return "it is" + (Par1 == 0 ? "" : " not") + " raining";
+					return "it is" + (Par0 == 0 ? "" : " not") + " raining";
 				case 29://creatures_in_area>
 					// Par0 of -1 leaves the creature name out, matching the -1 minimum in
 					// GetFields.
@@ -498,9 +498,9 @@ namespace Notrium_Modder
 				case 32://class_in_area<
 					return String.Format("there are less than {0} creatures of {1} class in area", Par1, Par0);
 				case 33://is_carried
-					return "creature is" + (Par1 == 0 ? "" : " not") + " being carried";
+					return "creature is" + (Par0 == 0 ? "" : " not") + " being carried";
 				case 34://carries
-					return "creature " + (Par1 == 0 ? "carries" : "doesn't carry") + " other creature";
+					return "creature " + (Par0 == 0 ? "carries" : "doesn't carry") + " other creature";
 				case 35://near_item
 					return String.Format("creature is closer than {0}px to [{1}] item", Par1, mod.Get((int)Par0, mod.Items).Signature);
 				case 36://bar_visible

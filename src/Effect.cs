@@ -261,9 +261,8 @@ namespace Notrium_Modder
                     })
                     {
                         BaseObject o = new BaseObject(mod);
-                        // IDs follow list order: 0 map tiles, 1 creatures, 2 props, 3 items. The
-                        // type 8 summary labels 1 as items and 2 as props, so the two lists
-                        // disagree on those values.
+                        // IDs follow list order: 0 map tiles, 1 creatures, 2 props, 3 items, as
+                        // in the type 8 summary.
                         o.SetValue("ID", objTyp.Count);
                         o.SetValue("Name", Type);
                         objTyp.Add(o.GetValue("ID"), new ArrayList(new[] { o }));
@@ -651,7 +650,7 @@ namespace Notrium_Modder
                         break;
 
                     case 56: // override control type
-                        fi.Add(new FieldDescriptor("Par1", FieldType.Float, 0f, null, Control, "Type"));
+                        fi.Add(new FieldDescriptor("Par1", FieldType.Float, -1f, null, Control, "Type"));
                         fi.Add(new FieldDescriptor("Par2", FieldType.Float, null, null, null, ""));
                         fi.Add(new FieldDescriptor("Par3", FieldType.Float, null, null, null, ""));
                         fi.Add(new FieldDescriptor("Par4", FieldType.Float, null, null, null, ""));
@@ -772,7 +771,7 @@ namespace Notrium_Modder
                         Par1 == 2 ? "clever " : "", (int) Par2, Par3);
                     case 7: return Par1 == -1 ? "remove light from creature" : string.Format("attach [{0}] with size {1} to creature's {2}",
 						mod.Get((int)Par1,mod.Lights).Signature, Par2, Par3 == 0 ? "hands" : Par3 == 1 ? "legs" : "head");
-                    case 8: return string.Format("colorise {0} with RGB({1}; {2}; {3})", Par1 == 0 ? "map tiles" : Par1 == 1 ? "items" : Par1==2 ? "props" : "creatures",
+                    case 8: return string.Format("colorise {0} with RGB({1}; {2}; {3})", Par1 == 0 ? "map tiles" : Par1 == 1 ? "creatures" : Par1==2 ? "props" : "items",
                         Par2, Par3, Par4);
                     case 9: return string.Format("select [{0}] weapon", mod.Get((int) Par1, mod.Weapons).Signature);
                     case 10: return string.Format("drop [{0}] creature with {1} side, {2} and {3} tactics",
@@ -788,9 +787,7 @@ namespace Notrium_Modder
                     // Example: Par2 = -3 reads "take 3 of [...] from inventory №...".
                     case 16: return string.Format("{0} {1} of [{2}] {3} inventory №{4}", Par2 >= 0 ? "add" : "take", Par2 >= 0 ? Par2 : -Par2,
 						mod.Get((int)Par1,mod.Items).Signature, Par2 >= 0 ? "to" : "from", Par3);
-                    // Type 17's editor labels Par1 as the bar and Par2 as the value, but this
-                    // summary reads the bar from Par3 and the value from Par1.
-                    case 17: return string.Format("set creature's [{0}] bar to {1}", mod.Get((int)Par3,mod.Bars).Signature, Par1);
+                    case 17: return string.Format("set creature's [{0}] bar to {1}", mod.Get((int)Par1,mod.Bars).Signature, Par2);
                     case 18: return string.Format("{0} player's temperature by {1}", Par1 >= 0 ? "increase" : "decrease", Par1 >= 0 ? Par1 : -Par1);
                     case 19: return string.Format("drop [{0}] plot object of size {1} within {2}px{3}",
                         mod.Get((int) Par1, mod.PlotObjects).Signature, Par2,Par3, Par4 > 0 ? string.Format(", but no more than {0} in area",Par4) : "");
@@ -821,15 +818,11 @@ namespace Notrium_Modder
                     case 33: return string.Format("stagger mouse by {0}px with speed {1} by {2}ms",
                         Par1,Par2,Par3);
                     case 34: return string.Format("change player into [{0}] race", mod.Get((int) Par1, mod.Races).Signature);
-                    // The type 35 field is labeled "Disable", but this summary prints "disable"
-                    // when Par2 is 0.
-                    case 35: return string.Format("{0} [{1}] script", Par2 == 0 ? "disable" : "activate", mod.Get((int) Par1, mod.Scripts).Signature);
+                    case 35: return string.Format("{0} [{1}] script", Par2 == 0 ? "activate" : "disable", mod.Get((int) Par1, mod.Scripts).Signature);
                     case 36: return string.Format("shake screen by {0}px for {1}ms", Par1, Par2);
                     case 37: return Par1 > 0 ? "start rain for " + Par1 + "ms" : "stop rain";
                     case 38: return "change game speed to " + Par1;
-                    // The type 39 field is labeled "Hide", but this summary prints "hide" when
-                    // Par2 is 0.
-                    case 39: return string.Format("{0} [{1}] bar", Par2 == 0 ? "hide" : "show", mod.Get((int) Par1, mod.Bars).Signature);
+                    case 39: return string.Format("{0} [{1}] bar", Par2 == 0 ? "show" : "hide", mod.Get((int) Par1, mod.Bars).Signature);
                     case 40: return string.Format("destroy [{0}] plot object from area of {1}px", mod.Get((int) Par1, mod.PlotObjects).Signature, Par2);
                     case 41: return string.Format("destroy {0} of [{1}] item in {2}px area",
                         Par3 != 0 ? Par3.ToString() : "all", mod.Get((int)Par1,mod.Items).Signature,Par2);

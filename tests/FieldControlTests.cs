@@ -150,5 +150,59 @@ namespace ModViewer.Tests
 				Assert.Equal(1f, m.Mod.Get(0, m.Mod.Dialogs).GetValue("R"));
 			}
 		}
+		[Fact]
+		public void ConditionDescriptionsFollowTheEditedYesNo()
+		{
+			using (ModFolder m = new ModFolder())
+			{
+				m.Load("Sample");
+				ListForm conditions = OpenList(Select("Script", 0), "Conditions");
+				List(conditions).SelectedIndex = 0;
+				foreach (string[] c in new[] {
+					new[] { "23", "creature is player", "creature is not player" },
+					new[] { "28", "it is raining", "it is not raining" },
+					new[] { "33", "creature is being carried", "creature is not being carried" },
+					new[] { "34", "creature carries other creature", "creature doesn't carry other creature" } })
+				{
+					Find<ComboBox>(Field(conditions, "Type"), "cmbValue").Text = c[0];
+					Find<ComboBox>(Field(conditions, "Par0"), "cmbValue").Text = "yes (0)";
+					Assert.Equal(c[1], Info(conditions)[0]);
+					Find<ComboBox>(Field(conditions, "Par0"), "cmbValue").Text = "no (1)";
+					Assert.Equal(c[2], Info(conditions)[0]);
+				}
+			}
+		}
+
+		[Fact]
+		public void EffectDescriptionsReadTheFieldsTheEditorShows()
+		{
+			using (ModFolder m = new ModFolder())
+			{
+				m.Load("Sample");
+				ListForm effects = OpenList(Select("Script", 0), "Effects");
+				List(effects).SelectedIndex = 0;
+				Action<string, string> pick = (field, text) => Find<ComboBox>(Field(effects, field), "cmbValue").Text = text;
+
+				pick("Type", "17");
+				pick("Par1", "Stamina (1)");
+				Find<NumericUpDown>(Field(effects, "Par2"), "numValue").Value = 5;
+				Assert.Equal("set creature's [Bar|1|Stamina (1)] bar to 5", Info(effects)[0]);
+
+				pick("Type", "35");
+				pick("Par1", "0");
+				pick("Par2", "yes (1)");
+				Assert.StartsWith("disable [Script|0|", Info(effects)[0]);
+				pick("Type", "39");
+				Assert.StartsWith("hide [Bar|0|", Info(effects)[0]);
+
+				pick("Type", "8");
+				pick("Par1", "creatures (1)");
+				Assert.StartsWith("colorise creatures with", Info(effects)[0]);
+
+				pick("Type", "56");
+				pick("Par1", "default (-1)");
+				Assert.Equal("set control type to default", Info(effects)[0]);
+			}
+		}
 	}
 }
