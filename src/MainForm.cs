@@ -223,9 +223,8 @@ namespace Notrium_Modder
 			string[] Dirs = Directory.GetDirectories(@".\data");
 			foreach (string Dir in Dirs)
 				comboMod.Items.Add(Dir.Split(new char[]{'\\','/'})[2]);
-			// This throws if the data folder has no subfolders, because index 0 is then out of
-			// range.
-			comboMod.SelectedIndex = 0;
+			if (Dirs.Length > 0)
+				comboMod.SelectedIndex = 0;
 		}
 
 		private void btnLoadMod_Click(object sender, System.EventArgs e)

@@ -185,8 +185,9 @@ namespace Notrium_Modder
 									ErrMsg.Add( "Unknown item (ID=" + ic.GetValue( "Combines with" ) + ") used in combination with item [" + TheItem + "]" );
 							}
 				}
-				catch
+				catch( Exception ex )
 				{
+					ErrMsg.Add( ex.Message );
 				}
 			}
 			return ( string[] )ErrMsg.ToArray( typeof( string ) );

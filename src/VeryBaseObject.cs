@@ -266,7 +266,7 @@ public abstract class VeryBaseObject
            Comments[Field]=bestComment;
            return bestComment;
         }
-        return (string)entry;
+        return entry==null?"":(string)entry;
      }
      catch{return "";}
   }
@@ -446,7 +446,7 @@ public abstract class VeryBaseObject
         case FieldType.Int:
         case FieldType.Float:
           if(Desc.Addition==null)lines.Add(Desc.Caption+": "+val);
-          else if((int)val>=0)lines.Add(Desc.Caption+": ["+mod.Get((int)val,(SortedList)Desc.Addition).Signature+"]");
+          else if((int)Convert.ToDouble(val)>=0)lines.Add(Desc.Caption+": ["+mod.Get((int)Convert.ToDouble(val),(SortedList)Desc.Addition).Signature+"]");
           else lines.Add(Desc.Caption+": none");
           break;
         case FieldType.Bool:
@@ -456,7 +456,7 @@ public abstract class VeryBaseObject
           if((string)val!=""&&(string)val!="none")
           {
              lines.Add("----------"+Desc.Caption+"----------");
-             lines.AddRange(((string)val).Split(Environment.NewLine.ToCharArray()));
+             lines.AddRange(((string)val).Split(new string[]{Environment.NewLine},StringSplitOptions.None));
              lines.Add("");
           }
           break;
