@@ -150,6 +150,7 @@ namespace ModViewer.Tests
 				Assert.Equal(1f, m.Mod.Get(0, m.Mod.Dialogs).GetValue("R"));
 			}
 		}
+
 		[Fact]
 		public void ConditionDescriptionsFollowTheEditedYesNo()
 		{
