@@ -154,7 +154,7 @@ namespace Notrium_Modder
 			this.List.Name = "List";
 			this.List.Size = new System.Drawing.Size(408, 212);
 			this.List.TabIndex = 0;
-			this.List.SelectedIndexChanged += new System.EventHandler(this.lstBars_SelectedIndexChanged);
+			this.List.SelectedIndexChanged += new System.EventHandler(this.List_SelectedIndexChanged);
 			// 
 			// txtQuickSearch
 			// 
@@ -240,7 +240,7 @@ namespace Notrium_Modder
 		}
 		#endregion
 
-		private void lstBars_SelectedIndexChanged(object sender, System.EventArgs e)
+		private void List_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			if (!SuspendFillEditor)
 			{
@@ -305,44 +305,44 @@ namespace Notrium_Modder
 			if (!LoadingNow)
 			{
 				FieldControl ctrl=(FieldControl)sender;
-				VeryBaseObject i=(VeryBaseObject)List.SelectedItem;
+				VeryBaseObject item=(VeryBaseObject)List.SelectedItem;
 
 				// The old ID is read before SetValue so the object can be moved from its old key
 				// to the new one.
 				int oldid=0;
-				if (ctrl.Desc.Name=="ID") oldid=(int)i.GetValue("ID");
+				if (ctrl.Desc.Name=="ID") oldid=(int)item.GetValue("ID");
 
-				i.SetValue(ctrl.Desc.Name,ctrl.Value);
+				item.SetValue(ctrl.Desc.Name,ctrl.Value);
 				
 				if (ctrl.Desc.Name=="ID")
 				{
-					int newid=(int)i.GetValue("ID");
+					int newid=(int)item.GetValue("ID");
 					if (oldid!=newid)
 					{
-						ArrayList oldss=(ArrayList)(Lst as SortedList)[oldid];
-						oldss.Remove(i);
+						ArrayList oldEntries=(ArrayList)(Lst as SortedList)[oldid];
+						oldEntries.Remove(item);
 						// An emptied key is removed, so the table never keeps an empty list.
-						if (oldss.Count==0) (Lst as SortedList).Remove(oldid);
+						if (oldEntries.Count==0) (Lst as SortedList).Remove(oldid);
 
-						ArrayList newss=(Lst as SortedList).Contains(newid) ? (ArrayList)(Lst as SortedList)[newid] : new ArrayList();
-						newss.Add(i);
+						ArrayList newEntries=(Lst as SortedList).Contains(newid) ? (ArrayList)(Lst as SortedList)[newid] : new ArrayList();
+						newEntries.Add(item);
 						// A new list is added to the table only once it is freshly made; an
 						// existing one is already stored.
-						if (newss.Count==1) (Lst as SortedList).Add(newid,newss);
+						if (newEntries.Count==1) (Lst as SortedList).Add(newid,newEntries);
 					}
 				}
 				else
-					infoDescription.Lines=i.Description;
+					infoDescription.Lines=item.Description;
 
 				int f=0;
-				foreach (FieldDescriptor d in i.GetFields(false))
+				foreach (FieldDescriptor d in item.GetFields(false))
 				{
 					if (d.Variated)
 					{
 						// Controls are matched to fields by position, so a field's values can
 						// change when another field is edited.
 						FieldControl ctrl2=(FieldControl)pnlProperties.Controls[f];
-						ctrl2.Init(d,i.GetValue(d.Name),mod,i.GetComment(d.Name));
+						ctrl2.Init(d,item.GetValue(d.Name),mod,item.GetComment(d.Name));
 					}
 					f++;
 				}
@@ -350,7 +350,7 @@ namespace Notrium_Modder
 				// Writing the item back refreshes its text in the list; the flag keeps the
 				// selection event from reloading the editor.
 				SuspendFillEditor=true;
-				List.Items[List.SelectedIndex]=i;
+				List.Items[List.SelectedIndex]=item;
 				SuspendFillEditor=false;
 			}
 		}
@@ -380,10 +380,10 @@ namespace Notrium_Modder
 				if (Lst is SortedList)
 				{
 					int id=(int)it.GetValue("ID");
-					ArrayList ss=(ArrayList)(Lst as SortedList)[id];
-					ss.Remove(it);
+					ArrayList entries=(ArrayList)(Lst as SortedList)[id];
+					entries.Remove(it);
 					// An ID whose last object is deleted is removed from the table.
-					if (ss.Count==0) (Lst as SortedList).Remove(id);
+					if (entries.Count==0) (Lst as SortedList).Remove(id);
 				}
 				else
 					(Lst as ArrayList).Remove(it);
