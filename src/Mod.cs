@@ -194,10 +194,8 @@ namespace Notrium_Modder
 		}
 		private string[] LoadItems( string Name )
 		{
-			ArrayList ErrMsg = new ArrayList();
 			System.IO.StreamReader file = System.IO.File.OpenText( @".\data\" + Name + @"\items.dat" );
-			ErrMsg.AddRange( LoadObjects( file, typeof( Item ), Items ) );
-			return (string[])ErrMsg.ToArray( typeof( string ) );
+			return LoadObjects( file, typeof( Item ), Items );
 		}
 		private string[] LoadScripts( string Name )
 		{
@@ -211,8 +209,8 @@ namespace Notrium_Modder
 			// reader is left open.
 			System.IO.StreamReader file = System.IO.File.OpenText( @".\data\" + Name + @"\weapons.dat" );
 			WeaponClasses = new SortedList();
-			string o = VeryBaseObject.GetString( file );
-			foreach( string Class in o.Split(',') )
+			string classes = VeryBaseObject.GetString( file );
+			foreach( string Class in classes.Split(',') )
 			{
 				string[] wc = Class.Trim().Split('=');
 				WeaponClass weaponclass = new WeaponClass( this );
@@ -255,23 +253,23 @@ namespace Notrium_Modder
 			PlotObjectClasses = new SortedList();
 			// The first entry is read and thrown away; SavePlotObjects writes
 			// "begin_plot_object_classes" at that place.
-			string o = VeryBaseObject.GetString( file );
-			string p;
+			VeryBaseObject.GetString( file );
+			string line;
 			// Class IDs come from the order of entries, starting at 0, and not from the file. The
-			// loop runs until "end_plot_object_classes", so a file without it never stops this
-			// loop.
+			// loop runs until "end_plot_object_classes"; in a file without it, GetString throws at
+			// the end of the file.
 			int i = 0;
 			do
 			{
-				p = VeryBaseObject.GetString( file );
-				if( p != "end_plot_object_classes" )
+				line = VeryBaseObject.GetString( file );
+				if( line != "end_plot_object_classes" )
 				{
 					PlotObjectClass poc = new PlotObjectClass( this );
 					poc.SetValue("ID", i++);
-					poc.SetValue("Name", p);
+					poc.SetValue("Name", line);
 					PlotObjectClasses.Add( (int)poc.GetValue("ID"), new ArrayList( new object[] { poc } ) );
 				}
-			}while( p != "end_plot_object_classes" );
+			}while( line != "end_plot_object_classes" );
 			return LoadObjects( file, typeof( PlotObject ), PlotObjects );
 		}
 		private string[] LoadAreas( string Name )
@@ -345,10 +343,10 @@ namespace Notrium_Modder
 				return (VeryBaseObject)( (ArrayList)List[ID] )[0];
 			else
 			{
-				BaseObject bo1 = new BaseObject(this);
-				bo1.SetValue("Name", "Unknown");
-				bo1.SetValue("ID", ID);
-				return bo1;
+				BaseObject unknown = new BaseObject(this);
+				unknown.SetValue("Name", "Unknown");
+				unknown.SetValue("ID", ID);
+				return unknown;
 			}
 		}
 		/// <summary>
@@ -528,39 +526,39 @@ namespace Notrium_Modder
 		/// </summary>
 		public string[] WhatLinks( VeryBaseObject Obj )
 		{
-			ArrayList ErrMsg = new ArrayList();
-			ErrMsg.AddRange( WhatLinks( Obj, Bars ) );
-			ErrMsg.AddRange( WhatLinks( Obj, Items ) );
-			ErrMsg.AddRange( WhatLinks( Obj, Scripts ) );
-			ErrMsg.AddRange( WhatLinks( Obj, Weapons ) );
-			ErrMsg.AddRange( WhatLinks( Obj, Lights ) );
-			ErrMsg.AddRange( WhatLinks( Obj, Creatures ) );
-			ErrMsg.AddRange( WhatLinks( Obj, Sides ) );
-			ErrMsg.AddRange( WhatLinks( Obj, Tactics ) );
-			ErrMsg.AddRange( WhatLinks( Obj, Sounds ) );
-			ErrMsg.AddRange( WhatLinks( Obj, PlotObjects ) );
-			ErrMsg.AddRange( WhatLinks( Obj, Areas ) );
-			ErrMsg.AddRange( WhatLinks( Obj, Animations ) );
-			ErrMsg.AddRange( WhatLinks( Obj, Particles ) );
-			ErrMsg.AddRange( WhatLinks( Obj, Races ) );
-			ErrMsg.AddRange( WhatLinks( Obj, Dialogs ) );
-			ErrMsg.AddRange( WhatLinks( Obj, Songs ) );
-			ErrMsg.AddRange( WhatLinks( Obj, Climates ) );
-			ErrMsg.AddRange( WhatLinks( Obj, Terrains ) );
-			ErrMsg.AddRange( WhatLinks( Obj, PlotObjectDefinitions ) );
-			ErrMsg.AddRange( WhatLinks( Obj, Maps ) );
-			return (string[])ErrMsg.ToArray( typeof( string ) );
+			ArrayList links = new ArrayList();
+			links.AddRange( WhatLinks( Obj, Bars ) );
+			links.AddRange( WhatLinks( Obj, Items ) );
+			links.AddRange( WhatLinks( Obj, Scripts ) );
+			links.AddRange( WhatLinks( Obj, Weapons ) );
+			links.AddRange( WhatLinks( Obj, Lights ) );
+			links.AddRange( WhatLinks( Obj, Creatures ) );
+			links.AddRange( WhatLinks( Obj, Sides ) );
+			links.AddRange( WhatLinks( Obj, Tactics ) );
+			links.AddRange( WhatLinks( Obj, Sounds ) );
+			links.AddRange( WhatLinks( Obj, PlotObjects ) );
+			links.AddRange( WhatLinks( Obj, Areas ) );
+			links.AddRange( WhatLinks( Obj, Animations ) );
+			links.AddRange( WhatLinks( Obj, Particles ) );
+			links.AddRange( WhatLinks( Obj, Races ) );
+			links.AddRange( WhatLinks( Obj, Dialogs ) );
+			links.AddRange( WhatLinks( Obj, Songs ) );
+			links.AddRange( WhatLinks( Obj, Climates ) );
+			links.AddRange( WhatLinks( Obj, Terrains ) );
+			links.AddRange( WhatLinks( Obj, PlotObjectDefinitions ) );
+			links.AddRange( WhatLinks( Obj, Maps ) );
+			return (string[])links.ToArray( typeof( string ) );
 		}
 		protected string[] WhatLinks( VeryBaseObject Obj, SortedList List )
 		{
-			ArrayList ErrMsg = new ArrayList();
+			ArrayList links = new ArrayList();
 			if( List.Count > 0 )
 			{
 				foreach( ArrayList al in List.Values )
 					foreach( VeryBaseObject CheckObj in al )
-						ErrMsg.AddRange( CheckObj.WhatLinks( Obj, CheckObj.GetType().Name + " [" + CheckObj.Signature + "]>" ) );
+						links.AddRange( CheckObj.WhatLinks( Obj, CheckObj.GetType().Name + " [" + CheckObj.Signature + "]>" ) );
 			}
-			return (string[])ErrMsg.ToArray( typeof( string ) );
+			return (string[])links.ToArray( typeof( string ) );
 		}
 	}
 }
