@@ -132,19 +132,19 @@ namespace Notrium_Modder
 			{
 				int type = (int)GetValue("Type");
 				int id = (int)GetValue("id");
-				int theid = (int)Obj.GetValue("ID");
+				int objId = (int)Obj.GetValue("ID");
 				ArrayList strs = new ArrayList();
 				// A match needs both the matching class and the matching Type code, since the same
 				// id number can refer to different lists.
-				bool is_item = Obj is Item && type==2 && theid==id;
-				is_item = is_item || Obj is PlotObject && type==3 && theid==id;
-				is_item = is_item || Obj is Creature && type==4 && theid==id;
-				is_item = is_item || Obj is Light && type==5 && theid==id;
-				is_item = is_item || Obj is ObjectDefinition && type==6 && theid==id;
+				bool linked = Obj is Item && type==2 && objId==id;
+				linked = linked || Obj is PlotObject && type==3 && objId==id;
+				linked = linked || Obj is Creature && type==4 && objId==id;
+				linked = linked || Obj is Light && type==5 && objId==id;
+				linked = linked || Obj is ObjectDefinition && type==6 && objId==id;
 				// A creature entry also links to its Side, so a Side is reported even when the
 				// entry's id points to some other creature.
-				is_item = is_item || Obj is Side && type==4 && theid==(int)GetValue("Side");
-				if (is_item) strs.Add(Prefix);
+				linked = linked || Obj is Side && type==4 && objId==(int)GetValue("Side");
+				if (linked) strs.Add(Prefix);
 				return (string[])strs.ToArray(typeof(string));
 			}
 		}

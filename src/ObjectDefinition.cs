@@ -32,10 +32,10 @@ namespace Notrium_Modder
 					int i = -1;
 					foreach( string type in new string[]{ "none", "circle", "polygon" } )
 					{
-						BaseObject circ = new BaseObject( mod );
-						circ.SetValue( "ID", i );
-						circ.SetValue( "Name", type );
-						collisionType.Add( i++, new ArrayList( new object[] { circ } ) );
+						BaseObject obj = new BaseObject( mod );
+						obj.SetValue( "ID", i );
+						obj.SetValue( "Name", type );
+						collisionType.Add( i++, new ArrayList( new object[] { obj } ) );
 					}
 				}
 				return collisionType;

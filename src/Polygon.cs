@@ -75,7 +75,7 @@ namespace Notrium_Modder
 		public override string[] Description{
 			get{
 				// The description is just the id number as text, one line long.
-				return new string[]{GetValue("id").ToString().ToString()};
+				return new string[]{GetValue("id").ToString()};
 			}
 		}
 		#endregion

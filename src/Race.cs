@@ -17,7 +17,7 @@ namespace Notrium_Modder
             /// This is static and built on first use, so every PlayerSpecialty shares the table
             /// created with the mod of the first caller.
             /// </summary>
-            new protected static SortedList specTypes = null;
+            protected static SortedList specTypes = null;
             public SortedList SpecTypes
             {
                 get
@@ -30,10 +30,10 @@ namespace Notrium_Modder
                         string[] types = new string[] { "0=cannot drop item class", "?", "2=has item slot", "3=start with item", "4=cannot drop item", "5=has bar", "6=if bar1 < x%, change bar2", "7=if bar1 > x%, change bar2" };
                         for (int i = 0; i < types.Length; ++i)
                         {
-                            BaseObject type = new BaseObject(mod);
-                            type.SetValue("ID", i);
-                            type.SetValue("Name", types[i]);
-                            specTypes.Add(i, new ArrayList(new object[] { type }));
+                            BaseObject obj = new BaseObject(mod);
+                            obj.SetValue("ID", i);
+                            obj.SetValue("Name", types[i]);
+                            specTypes.Add(i, new ArrayList(new object[] { obj }));
                         }
                         // Type 1 has no meaning, so its entry is dropped after the loop; the table
                         // keeps keys 0 and 2..7, which matches the cases handled in GetFields and
@@ -44,7 +44,7 @@ namespace Notrium_Modder
                 }
             }
 
-            new protected static SortedList levels = null;
+            protected static SortedList levels = null;
             public SortedList Levels
             {
                 get
@@ -55,13 +55,13 @@ namespace Notrium_Modder
                         string[] _levels = new string[] { "Easy", "Easy and Medium", "All", "Medium and Hard", "Hard" };
                         for (int i = 0; i < _levels.Length; ++i)
                         {
-                            BaseObject type = new BaseObject(mod);
+                            BaseObject obj = new BaseObject(mod);
                             // Level IDs run from -2 to 2, which is the array index minus 2. For
                             // example, "All" at index 2 gets ID 0, and "Hard" at index 4 gets ID
                             // 2.
-                            type.SetValue("ID", i - 2);
-                            type.SetValue("Name", _levels[i]);
-                            levels.Add(i - 2, new ArrayList(new object[] { type }));
+                            obj.SetValue("ID", i - 2);
+                            obj.SetValue("Name", _levels[i]);
+                            levels.Add(i - 2, new ArrayList(new object[] { obj }));
                         }
                     }
                     return levels;
@@ -272,12 +272,11 @@ namespace Notrium_Modder
             {
                 get
                 {
-                    ArrayList temp = new ArrayList();
-                    string sTemp = "";
+                    string text;
                     // Bool fields are read back as int, where 1 means true.
-                    if ((int)GetValue("Can use") == 1) sTemp = "can use"; else sTemp = "can't use";
-                    sTemp += " weapon class [" + mod.Get((int)GetValue("Class"), mod.WeaponClasses).Signature + "]";
-                    return new string[] { sTemp };
+                    if ((int)GetValue("Can use") == 1) text = "can use"; else text = "can't use";
+                    text += " weapon class [" + mod.Get((int)GetValue("Class"), mod.WeaponClasses).Signature + "]";
+                    return new string[] { text };
                 }
             }
         }

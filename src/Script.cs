@@ -12,7 +12,7 @@ namespace Notrium_Modder
         /// This is a shared static table, built once on first access. Its keys 0..2 match the
         /// switch in Description.
         /// </summary>
-        new protected static SortedList callCreature = null;
+        protected static SortedList callCreature = null;
         public SortedList CallCreature
         {
             get
@@ -23,10 +23,10 @@ namespace Notrium_Modder
                     string[] callCreatures = new string[] { "player", "nearest to mouse", "player controlled" };
                     for (int i = 0; i < callCreatures.Length; ++i)
                     {
-                        BaseObject type = new BaseObject(mod);
-                        type.SetValue("ID", i);
-                        type.SetValue("Name", callCreatures[i]);
-                        callCreature.Add(i, new ArrayList(new object[] { type }));
+                        BaseObject obj = new BaseObject(mod);
+                        obj.SetValue("ID", i);
+                        obj.SetValue("Name", callCreatures[i]);
+                        callCreature.Add(i, new ArrayList(new object[] { obj }));
                     }
                 }
                 return callCreature;
