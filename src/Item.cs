@@ -91,8 +91,8 @@ namespace Notrium_Modder
 				if (GotFrom.Count>0)
 					result.Add("----------Combined from----------");
 
-				// Each entry holds {first source ID, second source ID, result ID}; only the first
-				// two are shown here.
+				// Each entry holds {first source ID, second source ID}, the two items that
+				// combine into this one.
 				foreach (int[] gf in GotFrom)
 					result.Add(string.Format("  [{0}]+[{1}]",mod.Get(gf[0],mod.Items).Signature,mod.Get(gf[1],mod.Items).Signature));
 				return (string[])result.ToArray(typeof(string));
@@ -100,7 +100,7 @@ namespace Notrium_Modder
 		}
 
 		public ArrayList DerivedCombinations=new ArrayList();
-		public ArrayList GotFrom=new ArrayList();	// int[3]s {FromID1, FromID2, DerivedID}
+		public ArrayList GotFrom=new ArrayList();	// int[2]s {FromID1, FromID2}
 
 		public override void SetValue(string Name, object Value)
 		{
